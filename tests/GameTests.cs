@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -35,18 +36,23 @@ public class GameTests : IDisposable
 		return theScene;
 	}
 
+	// Runs frames until the condition holds, two minutes of game time at most.
+	static void Until(GameScene theScene, Func<bool> theCondition)
+	{
+		for (int i = 0; i < 6000 && !theCondition(); i++)
+			theScene.Run("wait 0.02");
+		Assert.True(theCondition());
+	}
+
 	// Waits for the next sliding eyeball, drops it into the column the choice gives for its direction, waits for it to fall.
 	static void Drop(GameScene theScene, Func<int, int> theChoice, string theCommand)
 	{
-		EyeballAction theEyeball;
-		while ((theEyeball = theScene.Sliding()) == null)
-			theScene.Run("wait 0.02");
+		Until(theScene, () => theScene.Sliding() != null);
+		EyeballAction theEyeball = theScene.Sliding();
 		int theColumn = theChoice(theEyeball.RefDirection());
-		while (theEyeball.RefFallIndex() != theColumn)
-			theScene.Run("wait 0.02");
+		Until(theScene, () => theEyeball.RefFallIndex() == theColumn);
 		theScene.Run(theCommand);
-		while (11f <= theEyeball.transform.localPosition.y)
-			theScene.Run("wait 0.02");
+		Until(theScene, () => theEyeball.transform.localPosition.y < 11f);
 	}
 
 	// Right-looking at column 0, any at 1, left-looking at 2, up-looking on column 0, then down-looking on column 1:
@@ -72,8 +78,7 @@ public class GameTests : IDisposable
 		theScene.Run("wait 1");
 		Assert.Equal("^..", Line(theScene, "row  0").Substring(7, 3));
 		Assert.Equal("...", Line(theScene, "row  1").Substring(7, 3));
-		for (int i = 0; i < 120 && Line(theScene, "result") == null; i++)
-			theScene.Run("wait 1");
+		Until(theScene, () => Line(theScene, "result") != null);
 		return theScene;
 	}
 
@@ -133,10 +138,15 @@ public class GameTests : IDisposable
 	{
 		GameScene theScene = PlayClearThenOverflow();
 		Assert.Equal("speed 0  score 1  records - - - - - - - - - -", Line(theScene, "speed"));
-		theScene.Run("wait 0.5");
-		Assert.Equal(25, File.ReadAllBytes(Path.Combine(itsFolder, "ScoreRecord.dat")).Length);
-		theScene.Run("wait 1.5");
+		HashSet<string> theShown = new HashSet<string>();
+		for (int i = 0; i < 100; i++)
+		{
+			theScene.Run("wait 0.02");
+			theShown.Add(Line(theScene, "speed").Substring(26, 3));
+		}
+		Assert.Equal(new[] { "- -", "1 -" }, theShown.OrderBy(s => s));
 		Assert.Equal("speed 0  score 1  records 1 - - - - - - - - -", Line(theScene, "speed"));
+		Assert.Equal(25, File.ReadAllBytes(Path.Combine(itsFolder, "ScoreRecord.dat")).Length);
 		theScene = Opened();
 		Assert.Equal("speed 0  score 0  records 1 - - - - - - - - -", Line(theScene, "speed"));
 	}

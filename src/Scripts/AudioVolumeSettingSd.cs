@@ -15,7 +15,7 @@ public class AudioVolumeSettingSd : MonoBehaviour
 	public void SetOperationAvail(bool theValue)
 	{
 		if (theValue)
-			itsSlider.value = AudioListener.volume;     //スライダーの 0〜1 は音量そのもの
+			itsSlider.value = AudioListener.volume;		//スライダーの 0〜1 は音量そのもの
 		else
 			itsVolumeManager.SavePrefs();
 		itsSlider.interactable = theValue;

@@ -16,7 +16,7 @@ public class ScreenSizeSelectorTg : MonoBehaviour
 		itsFitButton.onClick.AddListener(FitSize);
 		for (int i = 0; i < itsToggles.Length; i++)
 		{
-			int theScale = i + 1;       //トグルは小さいサイズから順（基本サイズの整数倍）
+			int theScale = i + 1;		//トグルは小さいサイズから順（基本サイズの整数倍）
 			itsToggles[i].onValueChanged.AddListener(theOn =>
 			{
 				if (theOn)

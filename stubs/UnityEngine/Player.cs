@@ -26,7 +26,7 @@ namespace UnityEngine
         static readonly List<MonoBehaviour> startQueue = new List<MonoBehaviour>();
         static bool loaded;
 
-        public static long frameCount { get; private set; }
+        static long frameCount;
         public static double time => frameCount * Time.step;
         public static bool quit { get; internal set; }
 
