@@ -152,6 +152,17 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
+	public void AScoreEqualToARecordDoesNotEnterTheRecordsAgain()
+	{
+		byte[] theData = new byte[25];
+		theData[0] = 1;
+		File.WriteAllBytes(Path.Combine(itsFolder, "ScoreRecord.dat"), theData);
+		GameScene theScene = PlayClearThenOverflow();
+		theScene.Run("wait 2");
+		Assert.Equal("speed 0  score 1  records 1 - - - - - - - - -", Line(theScene, "speed"));
+	}
+
+	[Fact]
 	public void ARecordFileOfAnotherLengthGivesEmptyRecords()
 	{
 		File.WriteAllBytes(Path.Combine(itsFolder, "ScoreRecord.dat"), Enumerable.Repeat((byte)0xFF, 24).ToArray());
