@@ -57,7 +57,7 @@ namespace UnityEngine
 
     public enum TextureFormat { RGBA32 }
 
-    public enum SpriteMeshType { FullRect, Tight }
+    public enum SpriteMeshType { FullRect }
 
     public class Texture2D : Object
     {
