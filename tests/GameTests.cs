@@ -104,6 +104,11 @@ public class GameTests : IDisposable
 	{
 		GameScene theScene = Opened();
 		theScene.Run("click Start");
+		theScene.Run("wait 0.5");
+		// A game cleared while its first eyeball still enters: the next game must bring eyeballs in again.
+		GameFieldController theField = UnityEngine.Object.FindObjectsOfType<GameFieldController>()[0];
+		theField.GameAbort();
+		theField.GameStart();
 		theScene.Run("wait 7");
 		Assert.Equal("row  0 v.........", Line(theScene, "row  0").Replace('^', 'v').Replace('<', 'v').Replace('>', 'v'));
 		theScene.Run("click Quit");

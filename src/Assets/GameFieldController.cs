@@ -147,6 +147,7 @@ public class GameFieldController : MonoBehaviour {
         itsEntryEyeball = null;
         itsReadyEyeball = null;
         itsSlideEyeball = null;
+        itsEntryFlag = true;
         itsFallCount = 0;
         itsTestCount = 0;
         itsNextEyeball = 0;
