@@ -31,8 +31,8 @@ public class GameMasterController : MonoBehaviour {
     /// </summary>
     private void Awake() {
         itsGameField.SetDelegate(new System.Action(GameEnded));
-        itsPrefsDialog.SetDelegate2(new System.Action(DialogClosed));
-        itsHelpDialog.SetDelegate2(new System.Action(DialogClosed));
+        itsPrefsDialog.SetDelegate(new System.Action(DialogClosed));
+        itsHelpDialog.SetDelegate(new System.Action(DialogClosed));
         itsOpeningFader.SetDelegate(new System.Action(FaderClosed));
     }
 

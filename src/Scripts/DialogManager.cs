@@ -115,13 +115,13 @@ public class DialogManager : MonoBehaviour
 		itsDialogClosedSignal();
 	}
 
-	public void SetDelegate1(System.Action theOpenSignal, System.Action theCloseSignal)
+	public void SetDelegate(System.Action theOpenSignal, System.Action theCloseSignal)
 	{
 		itsOpenDialogSignal = theOpenSignal;
 		itsCloseDialogSignal = theCloseSignal;
 	}
 
-	public void SetDelegate2(System.Action theClosedSignal)
+	public void SetDelegate(System.Action theClosedSignal)
 	{
 		itsDialogClosedSignal = theClosedSignal;
 	}

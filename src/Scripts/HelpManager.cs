@@ -13,7 +13,7 @@ public class HelpManager : MonoBehaviour
 
 	void Awake()
 	{
-		GetComponent<DialogManager>().SetDelegate1(OpenHelp, CloseHelp);
+		GetComponent<DialogManager>().SetDelegate(OpenHelp, CloseHelp);
 	}
 
 	//====================================================

@@ -10,7 +10,7 @@ public class PrefsManager : MonoBehaviour
 
 	void Awake()
 	{
-		GetComponent<DialogManager>().SetDelegate1(OpenPrefs, ClosePrefs);
+		GetComponent<DialogManager>().SetDelegate(OpenPrefs, ClosePrefs);
 
 		itsScreenSizeSelector = GetComponent<ScreenSizeSelectorTg>();
 		itsAudioVolumeSetting = GetComponent<AudioVolumeSettingSd>();
