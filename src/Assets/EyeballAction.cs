@@ -204,7 +204,7 @@ public class EyeballAction : MonoBehaviour {
     /// 存在の確認
     /// </summary>
     public bool GetPresence() {
-        return (int)itsPhase < (int)enumEyeballPhase.EXIT && (int)enumEyeballPhase.STANDBY < (int)itsPhase;
+        return itsPhase < enumEyeballPhase.EXIT && enumEyeballPhase.STANDBY < itsPhase;
     }
 
     /// <summary>

@@ -45,11 +45,11 @@ public class GameFieldController : MonoBehaviour {
         Transform   stParent = transform.Find("Eyeballs");
         Vector3     stPosition = stParent.position + new Vector3(-1.5f, -3f, 0f);
         EyeballAction.EyeballsSetup(
-            new System.Action<int>(EyeballEntryStopped),
-            new System.Action<int>(EyeballReadyStopped),
-            new System.Action<int, int>(EyeballSlideStopped),
-            new System.Action<int, int>(EyeballFallStopped),
-            new System.Action<int, int>(EyeballExitDone)
+            EyeballEntryStopped,
+            EyeballReadyStopped,
+            EyeballSlideStopped,
+            EyeballFallStopped,
+            EyeballExitDone
         );
         {
             GameObject  stObject;
@@ -61,8 +61,8 @@ public class GameFieldController : MonoBehaviour {
                 itsEyeballs[i].SetId(i);
             }
         }
-        itsMouseProbe.SetDelegate(new System.Action(MouseClicked));
-        itsResultDisp.SetDelegate(new System.Action(ResultHide));
+        itsMouseProbe.SetDelegate(MouseClicked);
+        itsResultDisp.SetDelegate(ResultHide);
         itsPhase = enumFieldPhase.STANDBY;
     }
 

@@ -30,10 +30,10 @@ public class GameMasterController : MonoBehaviour {
     /// [Unity] 初期化処理
     /// </summary>
     private void Awake() {
-        itsGameField.SetDelegate(new System.Action(GameEnded));
-        itsPrefsDialog.SetDelegate(new System.Action(DialogClosed));
-        itsHelpDialog.SetDelegate(new System.Action(DialogClosed));
-        itsOpeningFader.SetDelegate(new System.Action(FaderClosed));
+        itsGameField.SetDelegate(GameEnded);
+        itsPrefsDialog.SetDelegate(DialogClosed);
+        itsHelpDialog.SetDelegate(DialogClosed);
+        itsOpeningFader.SetDelegate(FaderClosed);
     }
 
     /// <summary>
