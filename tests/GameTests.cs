@@ -7,7 +7,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each job through the scene as the example builds it, with the player's typed commands.
+// The game played through the scene as the example builds it, with the player's typed commands.
 public class GameTests : IDisposable
 {
 	readonly string itsFolder = Directory.CreateTempSubdirectory().FullName;
